@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Animator))]
+class AnimationService : MonoBehaviour
+{
+    public Animator animator;
+}

@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour
+{
+    public float maxShakeAmount = 0.7f;
+
+    public Transform camTransform;
+
+    Vector3 originalPos;
+
+    public AudioSource rumbleAudio;
+
+    float shakeMultiplier;
+
+    void Start()
+    {
+        if (camTransform == null)
+        {
+            camTransform = GetComponent(typeof(Transform)) as Transform;
+        }
+    }
+
+    void OnEnabled()
+    {
+
+        rumbleAudio.volume = 0.0f;
+
+    }
+
+    void OnDisabled()
+    {
+
+        rumbleAudio.Stop();
+    }
+
+    void Update()
+    {
+    }
+
+    void LateUpdate()
+    {
+        originalPos = camTransform.localPosition;
+        shakeMultiplier = WarningIndicator.Instance.GetWarningLevel();
+
+
+        rumbleAudio.volume = shakeMultiplier;
+        camTransform.localPosition = originalPos + UnityEngine.Random.insideUnitSphere * (maxShakeAmount * shakeMultiplier);
+    }
+}

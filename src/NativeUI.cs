@@ -1,0 +1,22 @@
+using UnityEngine;
+using VoxelBusters.NativePlugins.UI;
+
+/// <summary>
+/// Call UIs that are native of the platform (iOS, android...)
+/// </summary>
+public class NativeUI : MonoBehaviour {
+
+    /// <summary>
+    /// Show native alert with a view (title + message) and a single button of a specific text
+    /// </summary>
+	public static void ShowAlertDialogWithSingleButton(string title, string message, string buttonText)
+    {
+        // The callback is empty: the dialog only informs, and the pressed button is ignored.
+        AlertDialogCompletion ch = (string buttonPressed) =>
+        {
+            // Nothing happens on click
+        };
+
+        NPBinding.UI.ShowAlertDialogWithSingleButton(title, message, buttonText, ch);
+    }
+}
