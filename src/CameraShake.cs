@@ -21,14 +21,14 @@ public class CameraShake : MonoBehaviour
         }
     }
 
-    void OnEnabled()
+    void OnEnable()
     {
 
         rumbleAudio.volume = 0.0f;
 
     }
 
-    void OnDisabled()
+    void OnDisable()
     {
 
         rumbleAudio.Stop();

@@ -128,6 +128,7 @@ public class DataManager
 
         bf.Serialize(saveFile, data);
         saveFile.Close();
+        savedData = data;
 
         if (DispatchEvent != null) {
             DispatchEvent(DataManagerNotification.SAVED);

@@ -720,4 +720,15 @@ public class MenuFlow : MonoBehaviour
         characterPrizeUI.Show();
         currentScreen = Screen.CharacterPrizeScreen;
     }
+
+    /// <summary>
+    /// Show the video ad (in correspondance with the game over ad panel)
+    /// </summary>
+    public void ShowVideoAdScreen()
+    {
+        gameOverUI.HideAll();
+        gameOverUI.HideTaskBar();
+        currentScreen = Screen.VideoAd;
+        VideoAds.Instance.ShowAd();
+    }
 }

@@ -14,7 +14,7 @@ public class RateUs : MonoBehaviour
 	public void Rate()
 	{
 		// Opens the store page, then marks the game as rated and saves.
-		Application.OpenURL("market://details?id=" + ConfigureSocial.Instance.name);
+		Application.OpenURL("market://details?id=" + ConfigureSocial.Instance.gameName);
 		GameAnalytics.GetInstance().hasRated = true;
 		DataManager.GetInstance().Save();
 	}

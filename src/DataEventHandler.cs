@@ -1,0 +1,7 @@
+public enum DataManagerNotification
+{
+    SAVED,
+    LOADED
+}
+
+public delegate void DataEventHandler(DataManagerNotification notification);
