@@ -17,7 +17,6 @@ public static class Program
     public static void Main()
     {
         Scene.Build();
-        EngineHost.Step();
         Console.WriteLine("screen: " + MenuFlow.Instance.GetCurrentScreen());
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")

@@ -50,6 +50,9 @@ public static class Scene
         return Make(name, canvas, typeof(RectTransform), typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>
+    /// Builds the scene and runs its first frame.
+    /// </summary>
     public static void Build()
     {
         objects.Clear();
@@ -76,8 +79,6 @@ public static class Scene
         SuperSizePowerUp superSize = PowerUpAt<SuperSizePowerUp>(world, 2, 80);
         superSize.shieldEffectPrefab = effectPrefab;
         superSize.scales.AddRange(new[] { 1f, 1.5f, 2f, 2.5f, 3f });
-        Make("Obstacle", world).transform.position = new Vector3(1, 0, 90);
-        Make("Obstacle", world).transform.position = new Vector3(3, 0, 92);
 
         // The camera and its effects
         GameObject cameraObject = Make("Main Camera", null, typeof(Camera), typeof(AudioSource));
@@ -164,6 +165,15 @@ public static class Scene
         Add<GiftBoxParticles>("GiftBox");
         Add<MuteToggle>("MuteToggle");
         Add<RestorePurchasesScreenUI>("RestorePurchases");
+
+        // The first frame wakes the scene; the map is built, so obstacles can lie on its tiles.
+        EngineHost.Step();
+        foreach (int x in new[] { 1, 3 })
+        {
+            GameObject obstacle = Make("Obstacle", world);
+            obstacle.transform.position = new Vector3(x, 0, 89 + x);
+            MapGeneration.Instance.GetTileFromPosition(x, 89 + x).AddItem(obstacle);
+        }
     }
 }
 

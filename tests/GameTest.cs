@@ -44,7 +44,6 @@ public class GameTest : IDisposable
     protected void LoadScene()
     {
         Scene.Build();
-        EngineHost.Step();
         flow = MenuFlow.Instance;
     }
 
