@@ -21,7 +21,9 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+            // A # starts a comment.
+            line = line.Split('#')[0];
+            if (line.Trim().Length == 0)
             {
                 continue;
             }
