@@ -94,7 +94,22 @@ namespace UnityEngine
     public class MeshRenderer : Component
     {
         public bool enabled = true;
-        public Material material = new Material(Shader.Find("Standard"));
+        Material instance;
+
+        /// <summary>
+        /// The renderer's own copy of its material, made on first use.
+        /// </summary>
+        public Material material
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new Material(Shader.Find("Standard"));
+                }
+                return instance;
+            }
+        }
     }
 
     public class Camera : Behaviour

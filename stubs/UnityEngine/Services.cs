@@ -31,12 +31,9 @@ namespace UnityEngine.SocialPlatforms
 {
     public class LocalUser
     {
-        public bool authenticated;
-
         public void Authenticate(Action<bool> callback)
         {
             Console.WriteLine("Social.localUser.Authenticate");
-            authenticated = true;
             callback(true);
         }
     }
