@@ -96,6 +96,16 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
+    public void RefusedPickupsStayOnTheirTile()
+    {
+        Play(1);
+        player.assignedPickUpDelegate = type => type != ShieldPowerUp.TypeName;
+        Frames(120);
+        Assert.True(Find<ShieldPowerUp>().GetComponent<MeshRenderer>().enabled);
+        Assert.Contains(Find<ShieldPowerUp>().gameObject, MapGeneration.Instance.GetTileFromPosition(2, 5).items);
+    }
+
+    [Fact]
     public void CameraShakesAndRumblesByWarningLevel()
     {
         LoadScene();
