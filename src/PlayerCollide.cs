@@ -8,9 +8,15 @@ public class PlayerCollide : MonoBehaviour
 {
     public bool ignoreBombs;
 
+    Player player;
+
+    void Awake()
+    {
+        player = GetComponent<Player>();
+    }
+
     void Update()
     {
-        Player player = GetComponent<Player>();
         Tile tile = MapGeneration.Instance.GetTileFromPosition(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.z));
         if (tile == null)
         {
