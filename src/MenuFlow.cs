@@ -102,6 +102,7 @@ public class MenuFlow : MonoBehaviour
     	coinGiftUI.Hide();
         pauseScreenUI.Hide();
         continueScreen.Hide();
+        continueResumeScreen.Hide();
     	ShowStartScreen();
     }
 
@@ -380,7 +381,7 @@ public class MenuFlow : MonoBehaviour
     /// <summary>
     /// This function descriebe the start of transition 
     /// between the continue game screen to the in game screen
-    /// he will trigger the function ShowContinueScreen during the transition
+    /// he will trigger the function HideContinueResumeScreen at the end of the transition
     /// </summary>
     public void ShowContinueResumeScreen()
     {
@@ -607,6 +608,7 @@ public class MenuFlow : MonoBehaviour
         }
 
         // Runs for every previous screen, including ones not listed above.
+        continueScreen.Hide();
         tutorial.StopAll();
         gameOverUI.ShowTaskBar();
         currentScreen = Screen.GameOver;

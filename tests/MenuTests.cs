@@ -90,7 +90,7 @@ public class MenuTests : GameTest
         Frames(120);
         flow.ShowGameOverMenuScreen();
         Assert.Matches(@"CustomEvent gameOver \[score, 5\], \[timePlayed, (2|1\.99)", output.ToString());
-        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/general.blastblitz"));
+        Assert.Single(System.IO.Directory.GetFiles(Application.persistentDataPath, "general.*"));
         GameOverUI panels = flow.gameOverUI;
         Assert.True(panels.freeGiftPanel.activeSelf && panels.rateUsPanel.activeSelf && panels.adPanel.activeSelf && panels.taskBar.activeSelf);
         Assert.Equal(Screen.GameOver, flow.GetCurrentScreen());
@@ -144,12 +144,19 @@ public class MenuTests : GameTest
         Assert.True(flow.menuMusic.isPlaying);
         flow.ShowContinueResumeScreen();
         Assert.True(flow.continueResumeScreen.gameObject.activeSelf);
-        flow.HideContinueResumeScreen();
+        Assert.False(flow.continueScreen.gameObject.activeSelf);
+        Frames((int) (flow.continueResumeScreen.transitionDuration * 60) + 1);
+        Assert.False(flow.continueResumeScreen.gameObject.activeSelf);
+        Assert.True(flow.inGameUI.gameObject.activeSelf);
         Assert.Equal(Screen.InGame, flow.GetCurrentScreen());
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(0, flow.background.GetComponent<CanvasGroup>().alpha);
         Assert.False(flow.background.gameObject.activeSelf);
         Assert.True(flow.gameMusic.isPlaying && !flow.menuMusic.isPlaying);
+
+        Player.Instance.Damage(1, Direction.Up);
+        flow.ShowGameOverMenuScreen();
+        Assert.False(flow.continueScreen.gameObject.activeSelf);
     }
 
     [Theory]
