@@ -6,7 +6,8 @@ public enum TimerNotification
 }
 
 /// <summary>
-/// Counts a duration in game time and notifies when it is complete
+/// Counts a duration in real time, so it runs while the game is paused, and notifies when it is
+/// complete
 /// </summary>
 public class Timer
 {
@@ -37,7 +38,7 @@ public class Timer
     public void Start(bool repeat)
     {
         this.repeat = repeat;
-        startTime = Time.time;
+        startTime = Time.realtimeSinceStartup;
         running = true;
         notified = false;
     }
@@ -53,13 +54,13 @@ public class Timer
             return 0;
         }
 
-        float completion = Mathf.Clamp01((Time.time - startTime) / duration);
+        float completion = Mathf.Clamp01((Time.realtimeSinceStartup - startTime) / duration);
         if (completion >= 1 && !notified)
         {
             notified = !repeat;
             if (repeat)
             {
-                startTime = Time.time;
+                startTime = Time.realtimeSinceStartup;
             }
             if (Notified != null)
             {

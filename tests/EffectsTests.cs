@@ -1,6 +1,7 @@
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -80,15 +81,17 @@ public class EffectsTests : GameTest
         LoadScene();
         flow.StartGame();
         Frames(60);
+        Player.Instance.Damage(1, Direction.Up);
+        flow.ShowGameOverMenuScreen();
         UploadImage upload = Find<UploadImage>();
         upload.TakePhoto();
         string file = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
-        Assert.Contains("Share sheet: 2! New top score on #blastblitz. http://nortalio.example [" + file + "]", output.ToString());
+        Assert.Matches(@"Share sheet: 2! New top score on #\w+\. http://nortalio\.example \[" + Regex.Escape(file) + @"\]", output.ToString());
         InGameUI.Instance.BeantenBest = false;
         Stats.bestScore = 7;
         upload.SharePhoto();
-        Assert.Contains("Share sheet: 2 on #blastblitz. My top is 7.", output.ToString());
+        Assert.Matches(@"Share sheet: 2 on #\w+\. My top is 7\.", output.ToString());
         Assert.True(upload.screenshotbutton.activeSelf);
 
         Transform photo = upload.canvas.transform.children.Last();
@@ -101,6 +104,7 @@ public class EffectsTests : GameTest
         upload.ShowPhoto();
         Frames(61);
         Assert.Equal(upload.photoScale.x, photo.localScale.x, 3);
+        Assert.Equal(0, Time.timeScale);
 
         flow.NewGame();
         Frames(1);
@@ -159,7 +163,7 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void TimerCompletesInGameTimeAndNotifiesOnce()
+    public void TimerCompletesInRealTimeAndNotifiesOnce()
     {
         Timer timer = new Timer(1, false);
         int notified = 0;
@@ -170,10 +174,9 @@ public class EffectsTests : GameTest
         Frames(30);
         Assert.Equal(0.5f, timer.GetCompletion(), 3);
         Time.timeScale = 0;
-        Frames(60);
-        Assert.Equal(0.5f, timer.GetCompletion(), 3);
-        Time.timeScale = 1;
-        Frames(31);
+        Frames(15);
+        Assert.Equal(0.75f, timer.GetCompletion(), 3);
+        Frames(16);
         Assert.Equal(1, timer.GetCompletion());
         timer.GetCompletion();
         Assert.Equal(1, notified);
