@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using PolyandCode.UI;
 using UnityEngine;
 using Xunit;
@@ -41,9 +42,9 @@ public class DataTests : GameTest
     [Fact]
     public void CloudSaveRestoresWonCharactersInALaterRun()
     {
-        string savePath = Application.persistentDataPath + "/general.blastblitz";
         Stats.hasRated = true;
         DataManager.GetInstance().Save();
+        string savePath = Directory.GetFiles(Application.persistentDataPath, "general.*").Single();
         byte[] before = File.ReadAllBytes(savePath);
         Bank.GetInstance().SetBankBalance(Prices.CHARACTER_PRIZE);
         LoadScene();
