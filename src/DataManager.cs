@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using PolyandCode.UI;
 using UnityEngine;
@@ -108,6 +109,9 @@ public class DataManager
         data.achieved150tiles = GameAnalytics.GetInstance().achieved150tiles;
         data.achieved300tiles = GameAnalytics.GetInstance().achieved300tiles;
         data.achieved500tiles = GameAnalytics.GetInstance().achieved500tiles;
+        data.destroyed30zombies = GameAnalytics.GetInstance().destroyed30zombies;
+        data.destoryed50canons = GameAnalytics.GetInstance().destoryed50canons;
+        data.wallsDestroyed300 = GameAnalytics.GetInstance().wallsDestroyed300;
 
         // Destruction
         data.blackKickerDestoryed = GameAnalytics.GetInstance().blackKickerDestoryed;
@@ -117,6 +121,7 @@ public class DataManager
         data.turrentDestoryed = GameAnalytics.GetInstance().turrentDestoryed;
         data.blockerDestoryed = GameAnalytics.GetInstance().blockerDestoryed;
         data.zombiesDestroyed = GameAnalytics.GetInstance().zombiesDestroyed;
+        data.wallsDestroyed = GameAnalytics.GetInstance().wallsDestroyed;
 
         List<ShopItem> shopItems = ShopInventory.GetInstance().ShopItems;
 
@@ -140,11 +145,17 @@ public class DataManager
         if (File.Exists(Application.persistentDataPath + savePath)) {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream saveFile = File.Open(Application.persistentDataPath + savePath, FileMode.Open);
-            SavedData data = (SavedData) bf.Deserialize(saveFile);
+            SavedData data;
+            // A corrupt or outdated save file is left as if there were none.
+            try {
+                data = (SavedData) bf.Deserialize(saveFile);
+            } catch (SerializationException) {
+                return;
+            } finally {
+                saveFile.Close();
+            }
 
             savedData = data;
-
-            saveFile.Close();
 
             Bank.GetInstance().SetBankBalance(data.coins);
             GameAnalytics.GetInstance().bestScore = data.highscore;
@@ -164,6 +175,9 @@ public class DataManager
             GameAnalytics.GetInstance().achieved300tiles = data.achieved300tiles;
             GameAnalytics.GetInstance().achieved500tiles = data.achieved500tiles;
             GameAnalytics.GetInstance().achieved1000tiles = data.achieved1000tiles;
+            GameAnalytics.GetInstance().destroyed30zombies = data.destroyed30zombies;
+            GameAnalytics.GetInstance().destoryed50canons = data.destoryed50canons;
+            GameAnalytics.GetInstance().wallsDestroyed300 = data.wallsDestroyed300;
             GameAnalytics.GetInstance().blackKickerDestoryed = data.blackKickerDestoryed;
             GameAnalytics.GetInstance().yellowKickerDestoryed = data.yellowKickerDestoryed;
             GameAnalytics.GetInstance().orangeKickerDestroyed = data.orangeKickerDestroyed;
@@ -171,6 +185,7 @@ public class DataManager
             GameAnalytics.GetInstance().turrentDestoryed = data.turrentDestoryed;
             GameAnalytics.GetInstance().blockerDestoryed = data.blockerDestoryed;
             GameAnalytics.GetInstance().zombiesDestroyed = data.zombiesDestroyed;
+            GameAnalytics.GetInstance().wallsDestroyed = data.wallsDestroyed;
 
             if (DispatchEvent != null) {
                 DispatchEvent(DataManagerNotification.LOADED);
@@ -183,6 +198,7 @@ public class DataManager
         NPBinding.CloudServices.SetLong("highscore", GameAnalytics.GetInstance().bestScore);
         NPBinding.CloudServices.SetBool("hasSpun", GameAnalytics.GetInstance().hasSpun);
         NPBinding.CloudServices.SetString("lastFreeSpinDate", GameAnalytics.GetInstance().lastFreeSpin.ToShortDateString());
+        NPBinding.CloudServices.SetBool("hasRated", GameAnalytics.GetInstance().hasRated);
 
         IDictionary dictionary = new Dictionary<string, bool>();
 
@@ -203,6 +219,14 @@ public class DataManager
         string lastFreeSpinString = NPBinding.CloudServices.GetString("lastFreeSpinDate");
         bool hasRated = NPBinding.CloudServices.GetBool("hasRated");
         long selectedCharacter = NPBinding.CloudServices.GetLong("selectedCharacterProductID");
+
+        // The spin date is stored with every cloud save, so without it the cloud holds none.
+        if (lastFreeSpinString != null) {
+            GameAnalytics.GetInstance().bestScore = (int) highscore;
+            GameAnalytics.GetInstance().hasSpun = hasSpun;
+            GameAnalytics.GetInstance().lastFreeSpin = DateTime.Parse(lastFreeSpinString);
+            GameAnalytics.GetInstance().hasRated = hasRated;
+        }
 
         IDictionary dictionary = NPBinding.CloudServices.GetDictionary("PrizeCharacters");
 

@@ -14,6 +14,7 @@ namespace Jupiter
 
         public Pool speedBoostPool = new Pool();
         public Pool superSizePool = new Pool();
+        public Pool shieldPool = new Pool();
 
         Tile[,] tiles;
 

@@ -456,7 +456,7 @@ public class MenuFlow : MonoBehaviour
                 }
                 // else if it's near time to get his next free gift
                 // show it to him too
-                else if (CoinGift.GetTimeRemaining().Minutes > 0)
+                else if (CoinGift.GetTimeRemaining().TotalMinutes > 0)
                 {
                     gameOverUI.ShowTimeUntilFreeGift();
                 }
@@ -495,7 +495,7 @@ public class MenuFlow : MonoBehaviour
                 }
                 // else if it's near time to get his next free gift
                 // show it to him too
-                else if (CoinGift.GetTimeRemaining().Minutes > 0)
+                else if (CoinGift.GetTimeRemaining().TotalMinutes > 0)
                 {
                     gameOverUI.ShowTimeUntilFreeGift();
                 }
@@ -532,7 +532,7 @@ public class MenuFlow : MonoBehaviour
                 }
                 // else if it's near time to get his next free gift
                 // show it to him too
-                else if (CoinGift.GetTimeRemaining().Minutes > 0)
+                else if (CoinGift.GetTimeRemaining().TotalMinutes > 0)
                 {
                     gameOverUI.ShowTimeUntilFreeGift();
                 }
@@ -570,7 +570,7 @@ public class MenuFlow : MonoBehaviour
                 }
                 // else if it's near time to get his next free gift
                 // show it to him too
-                else if (CoinGift.GetTimeRemaining().Minutes > 0)
+                else if (CoinGift.GetTimeRemaining().TotalMinutes > 0)
                 {
                     gameOverUI.ShowTimeUntilFreeGift();
                 }

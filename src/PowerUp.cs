@@ -59,7 +59,7 @@ public class PowerUp : PickUpItem
 	{
 		// The phase is (now - start) * speed, so the cosine is 1 when the warning begins. With
 		// speed 5, one full cycle takes about 1.26 seconds.
-		return Util.Remap (Mathf.Cos (Time.time * warningFlickerSpeed - flickerAnimationStartTime * warningFlickerSpeed), 0, 1, 0.5f, 1);
+		return Util.Remap (Mathf.Cos (Time.time * warningFlickerSpeed - flickerAnimationStartTime * warningFlickerSpeed), -1, 1, 0.5f, 1);
 	}
 
 	public virtual void HideWarning()
@@ -103,6 +103,10 @@ public class PowerUp : PickUpItem
 		Tile newTile = map.GetTileFromPosition (Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.z));
 		// A null tile from an off-map position is ignored, and the last known tile is kept.
 		if (newTile != currentTile && newTile != null) {
+			// Only a pickup still listed on its old tile (not yet taken) is listed on the new one.
+			if (currentTile != null && currentTile.items.Remove (gameObject)) {
+				newTile.AddItem (gameObject);
+			}
 			currentTile = newTile;
 		}
 	}

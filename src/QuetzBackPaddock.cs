@@ -132,7 +132,8 @@ public class QuetzBackPaddock : MonoBehaviour
 
 		if ((targetObject.transform.position - exitTo).magnitude < 10) 
 		{
-			// Ends the sequence by destroying this controller's object.
+			// Ends the sequence by destroying the flyer and this controller's object.
+			Destroy (targetObject);
 			Destroy (gameObject);
 		}
 

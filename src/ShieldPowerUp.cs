@@ -42,7 +42,7 @@ public class ShieldPowerUp : PowerUp
 		Player.Instance.assignedDamageDelegate = Player.Instance.DefaultDamage;
 		Destroy (shieldEffect);
 
-		map.speedBoostPool.Return (this);
+		map.shieldPool.Return (this);
 	}
 
 

@@ -16,6 +16,8 @@ public class DataTests : GameTest
     {
         Stats.bestScore = 321;
         Stats.hasRated = true;
+        Stats.destroyed30zombies = true;
+        Stats.wallsDestroyed = 300;
         Bank.GetInstance().SetBankBalance(42);
         ShopItem item = ShopInventory.GetInstance().ShopItems[2];
         item.unlocked = true;
@@ -26,6 +28,8 @@ public class DataTests : GameTest
         Assert.Equal(0, Bank.GetInstance().GetCoinBalance());
         Assert.Equal(321, Stats.bestScore);
         Assert.True(Stats.hasRated);
+        Assert.True(Stats.destroyed30zombies);
+        Assert.Equal(300, Stats.wallsDestroyed);
         Assert.Equal(42, Bank.GetInstance().GetCoinBalance());
         Assert.True(ShopInventory.GetInstance().ShopItems[2].unlocked);
         Assert.False(ShopInventory.GetInstance().ShopItems[1].unlocked);
@@ -50,6 +54,8 @@ public class DataTests : GameTest
         LoadScene();
         flow.ShowCharacterWinScreen();
         string won = ShopInventory.GetInstance().ShopItems.Find(i => i.unlocked).ProductID;
+        Stats.bestScore = 55;
+        Stats.hasSpun = true;
         DataManager.GetInstance().SaveToCloud();
 
         NewRun();
@@ -60,6 +66,9 @@ public class DataTests : GameTest
         flow.settingsScreenUI.RestorePurchases();
         Assert.Contains("nothing to restore", output.ToString());
         Assert.True(Unlocked(won));
+        Assert.Equal(55, Stats.bestScore);
+        Assert.True(Stats.hasSpun);
+        Assert.True(Stats.hasRated);
         Assert.True(ShopInventory.GetInstance().ShopItems.Find(i => i.ProductID == won).unlocked);
     }
 
@@ -73,6 +82,7 @@ public class DataTests : GameTest
         Stats.hasRated = true;
         DataManager.GetInstance().Save();
         DataManager.GetInstance().LoadFromCloud();
+        Assert.True(Stats.hasRated);
         Assert.DoesNotContain(ShopInventory.GetInstance().ShopItems, i => i.unlocked);
     }
 

@@ -39,7 +39,7 @@ public class GameplayTests : GameTest
         Assert.True(shield.IsAlive());
         Frames(20);
         Assert.False(shield.gameObject.activeSelf);
-        Assert.Contains(shield, MapGeneration.Instance.speedBoostPool.items);
+        Assert.Contains(shield, MapGeneration.Instance.shieldPool.items);
         Assert.Equal(10, shield.GetRemainingTime());
         Assert.True(shield.GetComponent<MeshRenderer>().enabled);
         Assert.False(effect);
@@ -103,6 +103,10 @@ public class GameplayTests : GameTest
         Frames(120);
         Assert.True(Find<ShieldPowerUp>().GetComponent<MeshRenderer>().enabled);
         Assert.Contains(Find<ShieldPowerUp>().gameObject, MapGeneration.Instance.GetTileFromPosition(2, 5).items);
+        Find<ShieldPowerUp>().transform.position = new Vector3(3, 0, 5);
+        Find<ShieldPowerUp>().Tick();
+        Assert.Empty(MapGeneration.Instance.GetTileFromPosition(2, 5).items);
+        Assert.Contains(Find<ShieldPowerUp>().gameObject, MapGeneration.Instance.GetTileFromPosition(3, 5).items);
     }
 
     [Fact]
