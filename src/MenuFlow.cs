@@ -468,10 +468,10 @@ public class MenuFlow : MonoBehaviour
                 {
                     if (!GameAnalytics.GetInstance().hasRated)
                         GameOverUI.Instance.ShowRateUsPanel();
-                    else if (Bank.GetInstance().GetCoinBalance() < 100)
+                    else if (Bank.GetInstance().GetCoinBalance() < Prices.CHARACTER_PRIZE)
                         GameOverUI.Instance.ShowCoinsRemainingToWinAPrize();
                 }
-                else if (Bank.GetInstance().GetCoinBalance() >= 100)
+                else if (Bank.GetInstance().GetCoinBalance() >= Prices.CHARACTER_PRIZE)
                     gameOverUI.ShowWinAPrizePanel();
                 else if (!GameAnalytics.GetInstance().hasRated)
                     GameOverUI.Instance.ShowRateUsPanel();
@@ -507,10 +507,10 @@ public class MenuFlow : MonoBehaviour
                 {
                     if (!GameAnalytics.GetInstance().hasRated)
                         GameOverUI.Instance.ShowRateUsPanel();
-                    else if (Bank.GetInstance().GetCoinBalance() < 100)
+                    else if (Bank.GetInstance().GetCoinBalance() < Prices.CHARACTER_PRIZE)
                         GameOverUI.Instance.ShowCoinsRemainingToWinAPrize();
                 }
-                else if (Bank.GetInstance().GetCoinBalance() >= 100)
+                else if (Bank.GetInstance().GetCoinBalance() >= Prices.CHARACTER_PRIZE)
                     gameOverUI.ShowWinAPrizePanel();
                 else if (!GameAnalytics.GetInstance().hasRated)
                     GameOverUI.Instance.ShowRateUsPanel();
@@ -544,10 +544,10 @@ public class MenuFlow : MonoBehaviour
                 {
                     if (!GameAnalytics.GetInstance().hasRated)
                         GameOverUI.Instance.ShowRateUsPanel();
-                    else if (Bank.GetInstance().GetCoinBalance() < 100)
+                    else if (Bank.GetInstance().GetCoinBalance() < Prices.CHARACTER_PRIZE)
                         GameOverUI.Instance.ShowCoinsRemainingToWinAPrize();
                 }
-                else if (Bank.GetInstance().GetCoinBalance() >= 100)
+                else if (Bank.GetInstance().GetCoinBalance() >= Prices.CHARACTER_PRIZE)
                     gameOverUI.ShowWinAPrizePanel();
                 else if (!GameAnalytics.GetInstance().hasRated)
                     GameOverUI.Instance.ShowRateUsPanel();
@@ -582,10 +582,10 @@ public class MenuFlow : MonoBehaviour
                 {
                     if (!GameAnalytics.GetInstance().hasRated)
                         GameOverUI.Instance.ShowRateUsPanel();
-                    else if (Bank.GetInstance().GetCoinBalance() < 100)
+                    else if (Bank.GetInstance().GetCoinBalance() < Prices.CHARACTER_PRIZE)
                         GameOverUI.Instance.ShowCoinsRemainingToWinAPrize();
                 }
-                else if (Bank.GetInstance().GetCoinBalance() >= 100)
+                else if (Bank.GetInstance().GetCoinBalance() >= Prices.CHARACTER_PRIZE)
                     gameOverUI.ShowWinAPrizePanel();
                 else if (!GameAnalytics.GetInstance().hasRated)
                     GameOverUI.Instance.ShowRateUsPanel();
