@@ -95,7 +95,7 @@ public class UploadImage : MonoBehaviour
 
         photoRect.localScale = Vector3.Lerp(enlargedScale, shrunkScale, completion);
 
-        photoRect.localRotation = Quaternion.Lerp(enlargedRotation, Quaternion.Euler(0.0f, 0.0f, 0.0f), completion);
+        photoRect.localRotation = Quaternion.Lerp(enlargedRotation, Quaternion.identity, completion);
 
         Vector2 targetAnchoredPosition = localRect.anchoredPosition;
 
@@ -110,7 +110,7 @@ public class UploadImage : MonoBehaviour
         float completion = hideTimer.GetCompletion();
         photoRect.localScale = Vector3.Lerp(enlargedScale, shrunkScale, completion);
 
-        photoRect.localRotation = Quaternion.Lerp(enlargedRotation, Quaternion.Euler(0.0f, 0.0f, 0.0f), completion);
+        photoRect.localRotation = Quaternion.Lerp(enlargedRotation, Quaternion.identity, completion);
 
         Vector2 targetAnchoredPosition = localRect.anchoredPosition;
 
