@@ -7,7 +7,7 @@ public class InGameUI : BasicScreenUI
 {
     public static InGameUI Instance;
 
-    public bool BeantenBest;
+    public bool BeatenBest;
 
     void Awake()
     {
@@ -20,7 +20,7 @@ public class InGameUI : BasicScreenUI
         if (distance > GameAnalytics.GetInstance().bestScore)
         {
             GameAnalytics.GetInstance().bestScore = distance;
-            BeantenBest = true;
+            BeatenBest = true;
         }
     }
 
@@ -29,6 +29,6 @@ public class InGameUI : BasicScreenUI
     /// </summary>
     public void Reset()
     {
-        BeantenBest = false;
+        BeatenBest = false;
     }
 }

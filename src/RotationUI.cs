@@ -7,11 +7,11 @@ using UnityEngine.UI;
 [RequireComponent(typeof(RectTransform))]
 public class RotationUI : MonoBehaviour {
 
-    RectTransform rectTranform;
+    RectTransform rectTransform;
 
     public float speedRot = 0.3f;
     /// <summary>
-    /// The anchor where the rectTranform is anchored to
+    /// The anchor where the rectTransform is anchored to
     /// </summary>
     Vector2 anchor = new Vector2();
 
@@ -20,17 +20,17 @@ public class RotationUI : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-        rectTranform = GetComponent<RectTransform>();
+        rectTransform = GetComponent<RectTransform>();
         // Re-centres only when both pivot components differ from 0.5. Example: anchoredPosition
         // (100,50) and size (40,20) becomes (80,40).
-        if (rectTranform.pivot.x != 0.5f)
+        if (rectTransform.pivot.x != 0.5f)
         {
-            if (rectTranform.pivot.y != 0.5f)
+            if (rectTransform.pivot.y != 0.5f)
             {
-                rectTranform.pivot = new Vector2(0.5f, 0.5f);
-                anchor.x = rectTranform.anchoredPosition.x - rectTranform.sizeDelta.x / 2;
-                anchor.y = rectTranform.anchoredPosition.y - rectTranform.sizeDelta.y / 2;
-                rectTranform.anchoredPosition = anchor;
+                rectTransform.pivot = new Vector2(0.5f, 0.5f);
+                anchor.x = rectTransform.anchoredPosition.x - rectTransform.sizeDelta.x / 2;
+                anchor.y = rectTransform.anchoredPosition.y - rectTransform.sizeDelta.y / 2;
+                rectTransform.anchoredPosition = anchor;
             }
         }
 	}
@@ -42,6 +42,6 @@ public class RotationUI : MonoBehaviour {
         // second.
         float rotate = Time.unscaledDeltaTime * speedRot;
         rotVec.z = rotate;
-        rectTranform.Rotate(rotVec);
+        rectTransform.Rotate(rotVec);
 	}
 }

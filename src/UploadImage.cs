@@ -70,7 +70,7 @@ public class UploadImage : MonoBehaviour
         }
     }
 
-    void OnTimerComplete(TimerNotification notificaiton)
+    void OnTimerComplete(TimerNotification notification)
     {
         if (state == UploadImageState.ENLARGING)
         {
@@ -123,7 +123,7 @@ public class UploadImage : MonoBehaviour
 
 	private string GetMessage()
 	{
-		if (InGameUI.Instance.BeantenBest)
+		if (InGameUI.Instance.BeatenBest)
 		{
 		    message.Length = 0; message.Capacity = 0; message.Capacity = 30;
 		    message.Append(Player.Instance.GetDistanceReached());

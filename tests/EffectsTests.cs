@@ -88,7 +88,7 @@ public class EffectsTests : GameTest
         string file = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
         Assert.Matches(@"Share sheet: 2! New top score on #\w+\. http://nortalio\.example \[" + Regex.Escape(file) + @"\]", output.ToString());
-        InGameUI.Instance.BeantenBest = false;
+        InGameUI.Instance.BeatenBest = false;
         Stats.bestScore = 7;
         upload.SharePhoto();
         Assert.Matches(@"Share sheet: 2 on #\w+\. My top is 7\.", output.ToString());

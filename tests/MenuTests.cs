@@ -30,11 +30,11 @@ public class MenuTests : GameTest
         Assert.False(flow.menuMusic.isPlaying);
 
         Frames(120);
-        flow.inGameUI.BeantenBest = true;
+        flow.inGameUI.BeatenBest = true;
         flow.ShowGameOverMenuScreen();
         flow.NewGame();
         Assert.Equal(Screen.StartScreen, flow.GetCurrentScreen());
-        Assert.False(flow.inGameUI.BeantenBest);
+        Assert.False(flow.inGameUI.BeatenBest);
         Assert.False(flow.gameOverUI.taskBar.activeSelf);
         Assert.Equal(0, Player.Instance.GetDistanceReached());
     }
