@@ -17,7 +17,7 @@ public class CameraShake : MonoBehaviour
     {
         if (camTransform == null)
         {
-            camTransform = GetComponent(typeof(Transform)) as Transform;
+            camTransform = GetComponent<Transform>();
         }
     }
 

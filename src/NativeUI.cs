@@ -1,5 +1,4 @@
 using UnityEngine;
-using VoxelBusters.NativePlugins.UI;
 
 /// <summary>
 /// Call UIs that are native of the platform (iOS, android...)
@@ -12,11 +11,9 @@ public class NativeUI : MonoBehaviour {
 	public static void ShowAlertDialogWithSingleButton(string title, string message, string buttonText)
     {
         // The callback is empty: the dialog only informs, and the pressed button is ignored.
-        AlertDialogCompletion ch = (string buttonPressed) =>
+        NPBinding.UI.ShowAlertDialogWithSingleButton(title, message, buttonText, (string buttonPressed) =>
         {
             // Nothing happens on click
-        };
-
-        NPBinding.UI.ShowAlertDialogWithSingleButton(title, message, buttonText, ch);
+        });
     }
 }

@@ -248,11 +248,6 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
